@@ -1,7 +1,11 @@
+using Assets.Mediation;
+using Assets.MivaNixModule;
+using com.mediation.sdk;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -65,6 +69,26 @@ namespace Tests
             return Children(Program.AdsPanel.transform).SelectMany(Children).ToList();
         }
 
+        static int AvailableButtons()
+        {
+            return Buttons().Count(y => y.GetComponent<Image>().color == Program.ControlPanel.ButtonAvailableColor
+                && y.GetChild(0).GetComponent<Text>().color == Program.ControlPanel.TextAvailableColor);
+        }
+
+        static void Click(string button)
+        {
+            GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+        }
+
+        /// <summary>
+        /// Два обновления: первое запрашивает загрузку недоступного, второе делает всё доступным
+        /// </summary>
+        static void RefreshTwice()
+        {
+            Program.ControlPanel.Refresh();
+            Program.ControlPanel.Refresh();
+        }
+
         [Fact]
         public void Job1_AdsPanelNotSet_LogsAndBuildsNothing()
         {
@@ -92,6 +116,115 @@ namespace Tests
                 Assert.Equal(Program.ControlPanel.ButtonNotAvailableColor, button.GetComponent<Image>().color);
                 Assert.NotNull(button.GetComponent<Button>());
             });
+        }
+
+        [Fact]
+        public void Job2_Refresh_FirstRequestsLoadsThenEveryFormatIsAvailable()
+        {
+            Assert.Null(AdsController.GetAvailableSponsors());
+
+            Program.ControlPanel.Refresh();
+            Assert.Empty(AdsController.AvailableSponsors);
+            Assert.Equal(0, AvailableButtons());
+
+            Program.ControlPanel.Refresh();
+            Assert.Equal(28, AvailableButtons());
+        }
+
+        [Fact]
+        public void Job2_SdkNotInitialised_KeepsAvailableSponsorsAndButtons()
+        {
+            RefreshTwice();
+            Click("Fyber Interstitial");
+            var before = AdsController.AvailableSponsors;
+            UserManager.done = false;
+            try
+            {
+                Program.ControlPanel.Refresh();
+                Program.ControlPanel.Refresh();
+            }
+            finally
+            {
+                UserManager.done = true;
+            }
+
+            Assert.Same(before, AdsController.AvailableSponsors);
+            Assert.Equal(27, AvailableButtons());
+        }
+
+        [Fact]
+        public void Job3_Click_ShowsTheAdOnceAndTurnsTheButtonBack()
+        {
+            RefreshTwice();
+
+            var output = Output(() => Click("Vungle Interstitial"));
+
+            Assert.Contains("Unity_vungle: Interstitial shown", output);
+            Assert.Equal(Program.ControlPanel.ButtonNotAvailableColor, GameObject.Find("Vungle Interstitial").GetComponent<Image>().color);
+            Assert.DoesNotContain("Vungle Interstitial", AdsController.GetAvailableSponsors());
+            Assert.Contains("Vungle RewardedVideo", AdsController.GetAvailableSponsors());
+            Assert.Empty(Output(() => Click("Vungle Interstitial")));
+        }
+
+        [Fact]
+        public void Job4_ShowRandomAd_ShowsAnAvailableBannerAtItsPosition()
+        {
+            RefreshTwice();
+
+            var output = Output(() => AdsController.ShowRandomAd(AdType.Banner, AdPosition.Top));
+
+            var network = Regex.Match(output, @"Unity_(\w+): Banner shown at position 1").Groups[1].Value;
+            Assert.Contains(network, new[] { "admob", "appodeal", "applovin" });
+            Assert.DoesNotContain(AdsController.GetAvailableSponsors(), y => y.ToLower() == network + " banner");
+            Assert.Equal(27, AdsController.GetAvailableSponsors().Count);
+        }
+
+        [Fact]
+        public void Job5_GetAvailableSponsors_ListsSponsorAndAdType()
+        {
+            RefreshTwice();
+
+            var list = AdsController.GetAvailableSponsors();
+
+            Assert.Equal(28, list.Count);
+            Assert.Contains("Applovin RewardedVideo", list);
+        }
+
+        [Fact]
+        public void Job6_Banner_ShowingUntilHidden()
+        {
+            RefreshTwice();
+
+            AdsController.ShowAd("AdMob Banner", AdPosition.Bottom);
+            Assert.True(AdsController.ShowingBanner(SponsorName.AdMob));
+
+            AdsController.HideBanner(SponsorName.AdMob);
+            Assert.False(AdsController.ShowingBanner(SponsorName.AdMob));
+        }
+
+        [Fact]
+        public void Rules_ShowAd_PicksShowRForRewardedVideoAndShowVForVideo()
+        {
+            RefreshTwice();
+
+            var rewarded = Output(() => AdsController.ShowAd("RevMob RewardedVideo"));
+            var video = Output(() => AdsController.ShowAd("RevMob Video"));
+
+            Assert.Contains("Unity_revmob: RewardedVideo shown", rewarded);
+            Assert.DoesNotContain(": Video shown", rewarded);
+            Assert.Contains("Unity_revmob: Video shown", video);
+        }
+
+        [Fact]
+        public void Rules_UpdateSponsorsActivity_LeavesOutANetworkWithNothingReady()
+        {
+            RefreshTwice();
+            AdsController.ShowAd("AppBrain Interstitial");
+
+            AdsController.UpdateSponsorsActivity();
+
+            Assert.DoesNotContain(AdsController.AvailableSponsors, y => y.Sponsor == SponsorName.AppBrain);
+            Assert.Contains(AdsController.AvailableSponsors, y => y.Sponsor == SponsorName.Vungle);
         }
 
         [Fact]
