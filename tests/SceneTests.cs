@@ -1,6 +1,7 @@
 using Assets.Mediation;
 using Assets.MivaNixModule;
 using com.mediation.sdk;
+using com.uap.gamedatacleaner;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -225,6 +226,27 @@ namespace Tests
 
             Assert.DoesNotContain(AdsController.AvailableSponsors, y => y.Sponsor == SponsorName.AppBrain);
             Assert.Contains(AdsController.AvailableSponsors, y => y.Sponsor == SponsorName.Vungle);
+        }
+
+        [Fact]
+        public void Job7_Clean_EmptiesTheDataFolderAndKeepsIt()
+        {
+            var folder = Directory.CreateTempSubdirectory().FullName;
+            File.WriteAllText(Path.Combine(folder, "save.dat"), "level 3");
+            Directory.CreateDirectory(Path.Combine(folder, "slots"));
+            File.WriteAllText(Path.Combine(folder, "slots", "1.dat"), "coins 10");
+            DataCleaner.DataPath = folder;
+            try
+            {
+                Program.Cleaner.Clean();
+
+                Assert.True(Directory.Exists(folder));
+                Assert.Empty(Directory.EnumerateFileSystemEntries(folder));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
