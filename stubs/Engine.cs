@@ -73,7 +73,7 @@ namespace UnityEngine
         /// </summary>
         public void SendMessage(string methodName)
         {
-            foreach (var behaviour in components.OfType<MonoBehaviour>().ToList())
+            foreach (var behaviour in components.OfType<MonoBehaviour>())
             {
                 behaviour.GetType()
                     .GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
