@@ -6,7 +6,10 @@ public class CleanData : MonoBehaviour {
     {
         UnityEngine.Debug.Log("_Unity_TryClean");
        // Game data is cleared by the Java class; any Java exception propagates to the caller.
-       new AndroidJavaObject("com.uap.gamedatacleaner.DataCleaner").Call("Clean");     
+       using (var cleaner = new AndroidJavaObject("com.uap.gamedatacleaner.DataCleaner"))
+       {
+           cleaner.Call("Clean");
+       }
 
     }
 }

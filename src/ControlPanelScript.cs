@@ -73,6 +73,7 @@ public class ControlPanelScript : MonoBehaviour
                             panel.AddComponent<LayoutElement>();
                             var text = panel.AddComponent<Text>();
                             text.text = item.Sponsor.ToString();
+                            text.font = Resources.GetBuiltinResource<Font>("Arial.ttf");
                             text.fontSize = 25;
 
                             text.alignment = TextAnchor.MiddleCenter;

@@ -107,6 +107,7 @@ namespace Tests
 
             Assert.Equal(12, rows.Count);
             Assert.Equal("AdColony", rows[0].GetComponent<Text>().text);
+            Assert.NotNull(rows[0].GetComponent<Text>().font);
             Assert.Equal(new[] { "AdMob Interstitial", "AdMob Banner" }, Children(rows[2]).Select(y => y.gameObject.name));
             Assert.Equal(28, Buttons().Count);
             Assert.All(Buttons(), button =>
@@ -170,6 +171,9 @@ namespace Tests
         [Fact]
         public void Job4_ShowRandomAd_ShowsAnAvailableBannerAtItsPosition()
         {
+            AdsController.AvailableSponsors = null;
+            Assert.Null(Record.Exception(() => AdsController.ShowRandomAd(AdType.Any)));
+            Assert.Null(Record.Exception(() => AdsController.ShowRandomAd(AdType.Video)));
             RefreshTwice();
 
             var output = Output(() => AdsController.ShowRandomAd(AdType.Banner, AdPosition.Top));
@@ -178,6 +182,12 @@ namespace Tests
             Assert.Contains(network, new[] { "admob", "appodeal", "applovin" });
             Assert.DoesNotContain(AdsController.GetAvailableSponsors(), y => y.ToLower() == network + " banner");
             Assert.Equal(27, AdsController.GetAvailableSponsors().Count);
+
+            AdsController.AvailableSponsors = new List<Sponsors>
+            {
+                new Sponsors { Sponsor = SponsorName.Vungle, AdTypes = new List<AdType> { AdType.RewardedVideo } }
+            };
+            Assert.DoesNotContain("shown", Output(() => AdsController.ShowRandomAd(AdType.Video)));
         }
 
         [Fact]

@@ -373,12 +373,12 @@ namespace Assets.MivaNixModule
             }
             else
             {
-                // Matching is by substring, so asking for Video also selects RewardedVideo
-                // entries.
-                list = GetAvailableSponsors().Where(y => y.ToLower().Contains(ad.ToString().ToLower()));
+                // The type word must match whole, so asking for Video leaves RewardedVideo
+                // entries out.
+                list = GetAvailableSponsors()?.Where(y => y.Split(' ')[1].ToLower() == ad.ToString().ToLower());
             }
-            // Throws when GetAvailableSponsors returned null.
-            if (list.Any())
+            // GetAvailableSponsors returns null before any availability, so nothing is shown.
+            if (list != null && list.Any())
             {
                 // Ordering by fresh GUIDs shuffles the list, so each candidate is picked at
                 // random.
