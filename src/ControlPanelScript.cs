@@ -78,30 +78,30 @@ public class ControlPanelScript : MonoBehaviour
 
                             text.alignment = TextAnchor.MiddleCenter;
 
-                            foreach (var red in item.AdTypes)
+                            foreach (var adType in item.AdTypes)
                             {
                                 try
                                 {
                                     // The button's GameObject name must equal the query string,
                                     // since ChangeButtons locates buttons with GameObject.Find
                                     // using this name.
-                                    var adName = item.Sponsor.ToString() + " " + red.ToString();
+                                    var adName = item.Sponsor.ToString() + " " + adType.ToString();
                                     var ad = new GameObject(adName);
 
                                     ad.AddComponent<CanvasRenderer>();
                                     var image = ad.AddComponent<Image>();
 
-                                    var cvet = ButtonNotAvailableColor;
-                                    cvet.a = 1;
+                                    var color = ButtonNotAvailableColor;
+                                    color.a = 1;
 
-                                    image.color = cvet;
+                                    image.color = color;
                                     ad.AddComponent<LayoutElement>();
                                     
                                     var but = ad.AddComponent<Button>();
 
 
 
-                                    var textGo = new GameObject($"{red.ToString()}Text");
+                                    var textGo = new GameObject($"{adType}Text");
                                     var txt = textGo.AddComponent<Text>();
 
 
@@ -132,9 +132,9 @@ public class ControlPanelScript : MonoBehaviour
                             // panel.
                             panel.transform.SetParent(AdsPanel.transform);
                         }
-                        catch (System.Exception ma)
+                        catch (System.Exception ex)
                         {
-                            Debug.Log("Main foreach: " + ma.Message); 
+                            Debug.Log("Main foreach: " + ex.Message); 
                         }
                         }
                 }
@@ -177,19 +177,19 @@ public class ControlPanelScript : MonoBehaviour
         {
             if (AdsController.AvailableSponsors != null)
             {
-                foreach (var seposr in AdsController.AvailableSponsors)
+                foreach (var sponsor in AdsController.AvailableSponsors)
                 {
-                    foreach (var red in seposr.AdTypes)
+                    foreach (var adType in sponsor.AdTypes)
                     {
-                        var name = seposr.Sponsor.ToString() + " " + red.ToString();
+                        var name = sponsor.Sponsor.ToString() + " " + adType.ToString();
                         Debug.Log("UNITY: try find go: " + name);
                         // A button missing from the scene gives null, and the exception aborts the
                         // whole loop via the outer catch.
-                        var panel = GameObject.Find(name);
-                        Debug.Log("UNITY: go finded: " + (panel != null));
+                        var buttonObject = GameObject.Find(name);
+                        Debug.Log("UNITY: go finded: " + (buttonObject != null));
 
-                        var but_comp = panel.GetComponent<Button>();
-                        var image = but_comp.GetComponent<Image>();
+                        var button = buttonObject.GetComponent<Button>();
+                        var image = button.GetComponent<Image>();
                         // Buttons already marked available are skipped so that no second click
                         // listener is added.
                         if (image.color == ButtonAvailableColor)
@@ -203,11 +203,10 @@ public class ControlPanelScript : MonoBehaviour
                             {
                                 // The listener removes itself, so each activation shows the ad
                                 // only once; the next Refresh adds a new one.
-                                but_comp.onClick.RemoveListener(clickHandler);
-                                var image_ = but_comp.GetComponent<Image>();
+                                button.onClick.RemoveListener(clickHandler);
 
                                 // Resetting the colour lets a later Refresh reactivate the button.
-                                image_.color = ButtonNotAvailableColor;
+                                image.color = ButtonNotAvailableColor;
                                 Debug.Log("UNITY: BUTTON SHOW: " + name);
 
                                 // The ad is shown with the default banner position.
@@ -221,11 +220,10 @@ public class ControlPanelScript : MonoBehaviour
                            
                             
                         };
-                        but_comp.onClick.AddListener(clickHandler);
-                        var image__ = panel.GetComponent<Image>();
-                        image__.color = ButtonAvailableColor;
-                        var textPanel = panel.transform.GetChild(0);
-                        var text = textPanel.GetComponent<Text>();
+                        button.onClick.AddListener(clickHandler);
+                        image.color = ButtonAvailableColor;
+                        var label = buttonObject.transform.GetChild(0);
+                        var text = label.GetComponent<Text>();
                         text.color = TextAvailableColor;
                     }
                 }
