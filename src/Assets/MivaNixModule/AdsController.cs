@@ -23,29 +23,25 @@ namespace Assets.MivaNixModule
                 {
                     // A ready check that fails triggers a load, so a false result means a load was
                     // requested, not that the ad is unavailable.
-                    var isReady = javaClass.CallStatic<bool>("isReadyI");
-                    if (isReady) return true;
+                    if (javaClass.CallStatic<bool>("isReadyI")) return true;
                     else
                         javaClass.CallStatic("LoadI");
                 }
                 if (ad == AdType.RewardedVideo)
                 {
-                    var isReady = javaClass.CallStatic<bool>("isReadyR");
-                    if (isReady) return true;
+                    if (javaClass.CallStatic<bool>("isReadyR")) return true;
                     else
                         javaClass.CallStatic("LoadR");
                 }
                 if (ad == AdType.Video)
                 {
-                    var isReady = javaClass.CallStatic<bool>("isReadyV");
-                    if (isReady) return true;
+                    if (javaClass.CallStatic<bool>("isReadyV")) return true;
                     else
                         javaClass.CallStatic("LoadV");
                 }
                 if (ad == AdType.Banner)
                 {
-                    var isReady = javaClass.CallStatic<bool>("isReadyB");
-                    if (isReady) return true;
+                    if (javaClass.CallStatic<bool>("isReadyB")) return true;
                     else
                         javaClass.CallStatic("LoadB");
                 }
@@ -84,7 +80,7 @@ namespace Assets.MivaNixModule
         /// <summary>
         /// Признак выполненной инициализации
         /// </summary>
-        static bool first = false;
+        static bool initialized = false;
         /// <summary>
         /// Доступные провайдеры
         /// </summary>
@@ -101,8 +97,8 @@ namespace Assets.MivaNixModule
         {
             // The catalogue is built once per process; later calls keep the same SponsorList
             // instance.
-            if (first) return; 
-            first = true;
+            if (initialized) return; 
+            initialized = true;
             // Each entry lists the formats offered for that network; ShowAd builds the Java class
             // name from the lowercased enum name, so each name must match a Unity_ class on the
             // Java side.
@@ -261,9 +257,7 @@ namespace Assets.MivaNixModule
                 using (AndroidJavaClass javaClass = new AndroidJavaClass("com.mediation.sdk.UserManager"))
                 {
                     // Any Java error, such as a missing class, is treated as not initialised.
-                    var ready = javaClass.GetStatic<bool>("done");
-
-                    return ready;
+                    return javaClass.GetStatic<bool>("done");
                 }
             }
             catch
@@ -290,7 +284,7 @@ namespace Assets.MivaNixModule
                     {
                         // Each entry has the form "Sponsor AdType", for example "Vungle
                         // Interstitial", which ShowAd and RemoveSponsor split on the single space.
-                        response.Add($"{y.Sponsor.ToString()} {x.ToString()}");
+                        response.Add($"{y.Sponsor} {x}");
                     });
                 });
                 return response;
@@ -312,7 +306,7 @@ namespace Assets.MivaNixModule
             var data = query.Split(' '); 
             // The first word picks the Java class, for example "Vungle Interstitial" gives
             // com.mediation.sdk.Unity_vungle.
-            var javaClass = new AndroidJavaClass($"com.mediation.sdk.Unity_{data[0].ToString().ToLower()}");
+            var javaClass = new AndroidJavaClass($"com.mediation.sdk.Unity_{data[0].ToLower()}");
 
             // The second word picks the Java show method; a query without a second word throws
             // here.
@@ -382,7 +376,7 @@ namespace Assets.MivaNixModule
             {
                 // Ordering by fresh GUIDs shuffles the list, so each candidate is picked at
                 // random.
-                var item = list.OrderBy(a => Guid.NewGuid()).ToList().First();
+                var item = list.OrderBy(a => Guid.NewGuid()).First();
                 if (item.ToLower().Contains("banner"))
                 {
                     ShowAd(item, bannerPos);
@@ -410,13 +404,13 @@ namespace Assets.MivaNixModule
             {
                 Debug.Log("UNITY____RemoveSponsor: " + query); 
                 // Both parts are lowercased so that they match the lowercased enum names.
-                var data = query.Split(' ').Select(y => y.ToString().ToLower()).ToList();
+                var data = query.Split(' ').Select(y => y.ToLower()).ToList();
 
                 // The AdType is recovered from its position in the enum values, which only holds
                 // while the enum values are 0, 1, 2 and so on in declaration order. An unknown
                 // name gives -1.
                 var adType = ((AdType[])Enum.GetValues(typeof(AdType))).Select(y => y.ToString().ToLower()).ToList().
-                    IndexOf(data[1].ToLower());
+                    IndexOf(data[1]);
 
                 var sponsor = AvailableSponsors.FirstOrDefault(y => y.Sponsor.ToString().ToLower() == data[0]
                 && y.AdTypes.Any(x => x == (AdType)adType));
