@@ -14,23 +14,23 @@ using Xunit.Abstractions;
 using Xunit.Sdk;
 
 // One process is one play session, as in Unity: AdsController keeps static state and
-// GameObject.Find sees every object made, so the tests run one at a time, by name.
+// GameObject.Find sees every object made, so the tests run one at a time, in the order written.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
-[assembly: TestCaseOrderer("Tests.ByName", "Tests")]
+[assembly: TestCaseOrderer("Tests.InOrderWritten", "Tests")]
 
 namespace Tests
 {
     /// <summary>
-    /// Порядок тестов по имени
+    /// Порядок тестов, в котором они написаны
     /// </summary>
-    public class ByName : ITestCaseOrderer
+    public class InOrderWritten : ITestCaseOrderer
     {
         /// <summary>
-        /// Тесты по имени метода
+        /// Тесты в порядке объявления методов
         /// </summary>
         public IEnumerable<T> OrderTestCases<T>(IEnumerable<T> testCases) where T : ITestCase
         {
-            return testCases.OrderBy(y => y.TestMethod.Method.Name, StringComparer.Ordinal);
+            return testCases.OrderBy(y => ((IReflectionMethodInfo)y.TestMethod.Method).MethodInfo.MetadataToken);
         }
     }
 
@@ -91,7 +91,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job1_AdsPanelNotSet_LogsAndBuildsNothing()
+        public void AdsPanelNotSet_LogsAndBuildsNothing()
         {
             var script = new GameObject("NoPanel").AddComponent<ControlPanelScript>();
 
@@ -101,7 +101,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job1_InitView_BuildsOneRowPerNetworkWithNotAvailableButtons()
+        public void InitView_BuildsOneRowPerNetworkWithNotAvailableButtons()
         {
             var rows = Children(Program.AdsPanel.transform);
 
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job2_Refresh_FirstRequestsLoadsThenEveryFormatIsAvailable()
+        public void Refresh_FirstRequestsLoadsThenEveryFormatIsAvailable()
         {
             Assert.Null(AdsController.GetAvailableSponsors());
 
@@ -134,7 +134,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job2_SdkNotInitialised_KeepsAvailableSponsorsAndButtons()
+        public void SdkNotInitialised_KeepsAvailableSponsorsAndButtons()
         {
             RefreshTwice();
             Click("Fyber Interstitial");
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job3_Click_ShowsTheAdOnceAndTurnsTheButtonBack()
+        public void Click_ShowsTheAdOnceAndTurnsTheButtonBack()
         {
             RefreshTwice();
 
@@ -169,7 +169,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job4_ShowRandomAd_ShowsAnAvailableBannerAtItsPosition()
+        public void ShowRandomAd_ShowsAnAvailableBannerAtItsPosition()
         {
             AdsController.AvailableSponsors = null;
             Assert.Null(Record.Exception(() => AdsController.ShowRandomAd(AdType.Any)));
@@ -191,7 +191,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job5_GetAvailableSponsors_ListsSponsorAndAdType()
+        public void GetAvailableSponsors_ListsSponsorAndAdType()
         {
             RefreshTwice();
 
@@ -202,7 +202,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job6_Banner_ShowingUntilHidden()
+        public void Banner_ShowingUntilHidden()
         {
             RefreshTwice();
 
@@ -214,7 +214,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Rules_ShowAd_PicksShowRForRewardedVideoAndShowVForVideo()
+        public void ShowAd_PicksShowRForRewardedVideoAndShowVForVideo()
         {
             RefreshTwice();
 
@@ -227,7 +227,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Rules_UpdateSponsorsActivity_LeavesOutANetworkWithNothingReady()
+        public void UpdateSponsorsActivity_LeavesOutANetworkWithNothingReady()
         {
             RefreshTwice();
             AdsController.ShowAd("AppBrain Interstitial");
@@ -239,7 +239,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job7_Clean_EmptiesTheDataFolderAndKeepsIt()
+        public void Clean_EmptiesTheDataFolderAndKeepsIt()
         {
             var folder = Directory.CreateTempSubdirectory().FullName;
             File.WriteAllText(Path.Combine(folder, "save.dat"), "level 3");
@@ -260,7 +260,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job8_Spinner_TurnsRotateFactorDegreesASecondAboutZ()
+        public void Spinner_TurnsRotateFactorDegreesASecondAboutZ()
         {
             var before = Program.Spinner.transform.eulerAngles.z;
 
